@@ -13,7 +13,7 @@ public class TutInit : MonoBehaviour
 		// one.
 		if (Main.self.settings.tutorial)
 		{
-		  if(Main.self.settings.handMode == TutorialHand.LEFT_HAND)
+		  if(Main.self.settings.handMode == THandMode.LEFT_HANDED)
 		  {
 		    tutorialLeftHanded.SetActive(true);
 		  }
