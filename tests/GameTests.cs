@@ -39,13 +39,14 @@ public class GameTests
         var lPlay = new Play();
         lPlay.Match(0);
         var lWheels = Scene.Wheels();
-        var lWrongColour = Play.Pick(lWheels[1], 1);
-        Play.Chain(1, Play.Pick(lWheels[0]));
+        var lWrongColour = Play.Pick(lWheels[2]);
+        Play.Chain(1, Play.Pick(lWheels[1]));
         Play.Chain(2, lWrongColour);
-        Play.Chain(1, Play.Pick(lWheels[2]));
+        Play.Chain(1, Play.Pick(lWheels[1]));
         Assert.Equal(new[] { "InvalidStone", "InvalidStone" }, lPlay.events.Skip(7));
         Assert.Equal("blue lit", lWrongColour.GetComponent<Renderer>().materials[1].name);
-        Play.Chain(1, Play.Pick(lWheels[1]), Play.Pick(lWheels[2]));
+        // The chain goes on to the left and back to the right.
+        Play.Chain(1, Play.Pick(lWheels[0]), Play.Pick(lWheels[1]));
         Assert.Equal("ComboUp 1", lPlay.events.Last());
     }
 
@@ -143,6 +144,10 @@ public class GameTests
         var lBlasted = lVisible - 3 - lRunes.Count(r => !r.Hidden);
         Assert.True(lBlasted > 0);
         Assert.Equal(Setup.self.fuel - lBlasted, Player.self.Fuel);
+
+        // Five rewards on three lives: health stops at five, so the next life lost leaves four.
+        while (!lPlay.events.Last().StartsWith("LifeLost")) Engine.Frame();
+        Assert.Equal("LifeLost 4", lPlay.events.First(e => e.StartsWith("LifeLost")));
     }
 
     [Fact]

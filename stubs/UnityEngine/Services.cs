@@ -36,7 +36,7 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        private static Dictionary<string, string> sPrefs;
+        internal static Dictionary<string, string> sPrefs;
         private static string FilePath => Path.Combine(Application.persistentDataPath, "prefs.json");
 
         private static Dictionary<string, string> Prefs => sPrefs ??= File.Exists(FilePath)
