@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -130,8 +131,8 @@ public static class Scene
         foreach (var lWheel in Wheels())
         {
             var lState = lWheel.Completed ? "completed" : lWheel.enabled ? "enabled" : "parked";
-            Console.WriteLine("wheel " + lWheel.index + " x " + lWheel.transform.position.x.ToString("F2") + " " + lState + ": "
-                + string.Join(" ", Front(lWheel).Select(r => r.transform.position.y.ToString("F2") + " "
+            Console.WriteLine("wheel " + lWheel.index + " x " + lWheel.transform.position.x.ToString("F2", CultureInfo.InvariantCulture) + " " + lState + ": "
+                + string.Join(" ", Front(lWheel).Select(r => r.transform.position.y.ToString("F2", CultureInfo.InvariantCulture) + " "
                     + Cache.self.materials.ready[r.Type].name + (r.Selected ? " (selected)" : "")
                     + (r.Boost != null ? " (" + r.Boost.GetType().Name + ")" : "") + ",")));
         }
