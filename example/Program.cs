@@ -12,18 +12,7 @@ public static class Program
     public static void Main(string[] iArgs)
     {
         Scene.Build(iArgs.Contains("goal"));
-        var lPlayer = Player.self;
-        lPlayer.SelectStone += () => Console.WriteLine("SelectStone");
-        lPlayer.InvalidStone += () => Console.WriteLine("InvalidStone");
-        lPlayer.ClearStones += () => Console.WriteLine("ClearStones");
-        lPlayer.WheelCompleted += () => Console.WriteLine("WheelCompleted");
-        lPlayer.GameOver += () => Console.WriteLine("GameOver");
-        lPlayer.ComboUp += i => Console.WriteLine("ComboUp " + i);
-        lPlayer.LeveledUp += i => Console.WriteLine("LeveledUp " + i);
-        lPlayer.LifeLost += i => Console.WriteLine("LifeLost " + i);
-        lPlayer.ScoreUpdated += i => Console.WriteLine("ScoreUpdated " + i);
-        lPlayer.SimonUp += i => Console.WriteLine("SimonUp " + i);
-        lPlayer.BoostActivated += b => Console.WriteLine("BoostActivated " + b.GetType().Name);
+        Scene.Listen(Console.WriteLine);
         Engine.Frame();
 
         string lLine;

@@ -84,6 +84,25 @@ public static class Scene
     }   // Build //
 
     /// <summary>
+    /// Hands each of the Player's events on as a line, e.g. "ComboUp 2".
+    /// </summary>
+    public static void Listen(Action<string> iReport)
+    {
+        var lPlayer = Player.self;
+        lPlayer.SelectStone += () => iReport("SelectStone");
+        lPlayer.InvalidStone += () => iReport("InvalidStone");
+        lPlayer.ClearStones += () => iReport("ClearStones");
+        lPlayer.WheelCompleted += () => iReport("WheelCompleted");
+        lPlayer.GameOver += () => iReport("GameOver");
+        lPlayer.ComboUp += i => iReport("ComboUp " + i);
+        lPlayer.LeveledUp += i => iReport("LeveledUp " + i);
+        lPlayer.LifeLost += i => iReport("LifeLost " + i);
+        lPlayer.ScoreUpdated += i => iReport("ScoreUpdated " + i);
+        lPlayer.SimonUp += i => iReport("SimonUp " + i);
+        lPlayer.BoostActivated += b => iReport("BoostActivated " + b.GetType().Name);
+    }   // Listen //
+
+    /// <summary>
     /// A press and release at a world point.
     /// </summary>
     public static void Tap(float iX, float iY)

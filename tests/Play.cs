@@ -25,27 +25,16 @@ public class Play
         Localization.self?.Load("en");
         UnityEngine.Random.InitState(7);
         Scene.Build(iGoal);
-        var lPlayer = Player.self;
-        lPlayer.SelectStone += () => events.Add("SelectStone");
-        lPlayer.InvalidStone += () => events.Add("InvalidStone");
-        lPlayer.ClearStones += () => events.Add("ClearStones");
-        lPlayer.WheelCompleted += () => events.Add("WheelCompleted");
-        lPlayer.GameOver += () => events.Add("GameOver");
-        lPlayer.ComboUp += i => events.Add("ComboUp " + i);
-        lPlayer.LeveledUp += i => events.Add("LeveledUp " + i);
-        lPlayer.LifeLost += i => events.Add("LifeLost " + i);
-        lPlayer.ScoreUpdated += i => events.Add("ScoreUpdated " + i);
-        lPlayer.SimonUp += i => events.Add("SimonUp " + i);
-        lPlayer.BoostActivated += b => events.Add("BoostActivated " + b.GetType().Name);
+        Scene.Listen(events.Add);
         Engine.Run(3);
     }
 
     /// <summary>
     /// A visible front stone near the middle of the wheel, not yet taken.
     /// </summary>
-    public static Rune Pick(Wheel iWheel, int iNth = 0)
+    public static Rune Pick(Wheel iWheel)
     {
-        return Scene.Front(iWheel).Where(r => !r.Selected && !r.Turning && Mathf.Abs(r.transform.position.y) < 2.5f).ElementAt(iNth);
+        return Scene.Front(iWheel).Where(r => !r.Selected && !r.Turning && Mathf.Abs(r.transform.position.y) < 2.5f).First();
     }
 
     public static void Tap(Rune iRune)
