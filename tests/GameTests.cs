@@ -56,10 +56,11 @@ public class GameTests
         new Play();
         var lWheel = Scene.Wheels()[1];
         var lAngle = Play.Angle(lWheel);
+        var lOther = Play.Angle(Scene.Wheels()[0]);
         // A world unit is 72 pixels, and a pixel turns the wheel a quarter of a degree.
         Scene.Drag(lWheel.transform.position.x, 0f, 1f);
         Assert.Equal(18f, Play.Angle(lWheel) - lAngle, 2);
-        Assert.Equal(lAngle, Play.Angle(Scene.Wheels()[0]));
+        Assert.Equal(lOther, Play.Angle(Scene.Wheels()[0]));
     }
 
     [Fact]

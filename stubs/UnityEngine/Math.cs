@@ -123,7 +123,6 @@ namespace UnityEngine
         public Color(float iR, float iG, float iB, float iA = 1f) { r = iR; g = iG; b = iB; a = iA; }
 
         public static Color operator *(Color iC, float iD) => new Color(iC.r * iD, iC.g * iD, iC.b * iD, iC.a * iD);
-        public override string ToString() => $"RGBA({r:F2}, {g:F2}, {b:F2}, {a:F2})";
     }
 
     public static class Mathf
