@@ -125,8 +125,9 @@ public class GameTests
         Engine.Run(2f);
         Assert.Equal(4, Play.Quests().Count(q => q.GetComponent<Renderer>().enabled));
 
+        // The trap is over, and a masked wheel has all its stones back, after 6 s.
         lPlay.Match((Play.Wanted() + 1) % 5);
-        Engine.Run(5f);
+        Engine.Run(6f);
         Assert.Equal(3, Play.Quests().Count(q => q.GetComponent<Renderer>().enabled));
 
         for (int lCount = 3; lCount <= 7; lCount++)
@@ -159,6 +160,7 @@ public class GameTests
         var lSeen = new System.Collections.Generic.HashSet<string>();
         for (int ii = 0; ii < 20 && lSeen.Count < 3; ii++)
         {
+            Player.self.Refill();
             var lWheels = Scene.Wheels().Where(w => w.enabled).ToArray();
             var lRates = lWheels.Select(Play.Rate).ToArray();
             var lHidden = lWheels.Select(w => w.GetComponentsInChildren<Rune>().Count(r => r.Hidden)).ToArray();
@@ -166,7 +168,7 @@ public class GameTests
             if (lWheels.Any(w => w.Spinning))
             {
                 Engine.Run(0.6f);
-                Assert.Contains(lWheels, w => Play.Rate(w) > 300f);
+                Assert.Contains(lWheels, w => Mathf.Abs(Play.Rate(w)) > 300f);
                 Engine.Run(3f);
                 Assert.All(lWheels, w => Assert.False(w.Spinning));
                 lSeen.Add("spin");

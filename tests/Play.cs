@@ -56,13 +56,15 @@ public class Play
     }
 
     /// <summary>
-    /// A match of one colour on the first three neighbouring open wheels; a wheel with no stone at hand
-    /// is dragged round until one comes to the front.
+    /// A match of one colour on the first three neighbouring open wheels, once the wheels have settled
+    /// (every cleared wheel replaced, every open one in place with its stones shown); a wheel with no
+    /// stone at hand is dragged round until one comes to the front.
     /// </summary>
     public Rune[] Match(int iType)
     {
-        while (Rotor.self.Replacing || Scene.Wheels().Any(w => w.Replacing)) Engine.Frame();
-        var lWheels = Scene.Wheels().Where(w => w.enabled).Take(3).ToArray();
+        for (int ii = 0; ii < 600 && !Settled(); ii++) Engine.Frame();
+        var lOpen = Scene.Wheels().Where(w => w.enabled).ToList();
+        var lWheels = lOpen.Where((w, i) => i + 2 < lOpen.Count && lOpen[i + 2].index == w.index + 2).Select(w => lOpen.GetRange(lOpen.IndexOf(w), 3)).First();
         var lRunes = new List<Rune>();
         foreach (var lWheel in lWheels)
         {
@@ -74,6 +76,13 @@ public class Play
             lRunes.AddRange(Chain(iType, Pick(lWheel)));
         }
         return lRunes.ToArray();
+    }
+
+    private static bool Settled()
+    {
+        var lWheels = Scene.Wheels();
+        return !Rotor.self.Replacing && lWheels.Count(w => w.enabled && !w.Replacing) == Rotor.self.ActiveWheels - lWheels.Count(w => w.Completed)
+            && !lWheels.Any(w => w.enabled && w.GetComponentsInChildren<Rune>().Any(r => r.Turning));
     }
 
     /// <summary>
