@@ -17,7 +17,7 @@ public class GameTests
         var lWheels = Scene.Wheels();
         Assert.Equal(new[] { true, true, true, false, false, false, false }, lWheels.Select(w => w.enabled));
         Assert.Equal(new[] { 16, 16, 16, 0, 0, 0, 0 }, lWheels.Select(w => w.GetComponentsInChildren<Rune>().Count(r => !r.Hidden)));
-        Assert.Equal(3, Play.Quests().Count(q => q.GetComponent<Renderer>().enabled));
+        Assert.Equal(3, Play.Shown());
         Assert.NotNull(GameObject.Find("Tutorial Right"));
     }
 
@@ -123,12 +123,12 @@ public class GameTests
         for (int ii = 0; ii < 3; ii++) lPlay.Match(Play.Wanted());
         Assert.Contains("SimonUp 1", lPlay.events);
         Engine.Run(2f);
-        Assert.Equal(4, Play.Quests().Count(q => q.GetComponent<Renderer>().enabled));
+        Assert.Equal(4, Play.Shown());
 
         // The trap is over, and a masked wheel has all its stones back, after 6 s.
         lPlay.Match((Play.Wanted() + 1) % 5);
         Engine.Run(6f);
-        Assert.Equal(3, Play.Quests().Count(q => q.GetComponent<Renderer>().enabled));
+        Assert.Equal(3, Play.Shown());
 
         for (int lCount = 3; lCount <= 7; lCount++)
         {

@@ -34,7 +34,12 @@ public class Play
     /// </summary>
     public static Rune Pick(Wheel iWheel)
     {
-        return Scene.Front(iWheel).Where(r => !r.Selected && !r.Turning && Mathf.Abs(r.transform.position.y) < 2.5f).First();
+        return Pickable(iWheel).First();
+    }
+
+    private static IEnumerable<Rune> Pickable(Wheel iWheel)
+    {
+        return Scene.Front(iWheel).Where(r => !r.Selected && !r.Turning && Mathf.Abs(r.transform.position.y) < 2.5f);
     }
 
     public static void Tap(Rune iRune)
@@ -68,7 +73,7 @@ public class Play
         var lRunes = new List<Rune>();
         foreach (var lWheel in lWheels)
         {
-            for (int ii = 0; ii < 30 && Scene.Front(lWheel).All(r => r.Selected || r.Turning || Mathf.Abs(r.transform.position.y) >= 2.5f); ii++)
+            for (int ii = 0; ii < 30 && !Pickable(lWheel).Any(); ii++)
             {
                 Scene.Drag(lWheel.transform.position.x, 0f, 1.5f);
                 Engine.Run(0.1f);
@@ -124,6 +129,14 @@ public class Play
     public static Quest[] Quests()
     {
         return UnityEngine.Object.FindObjectOfType<Simon>().GetComponentsInChildren<Quest>().OrderBy(q => q.transform.localPosition.x).ToArray();
+    }
+
+    /// <summary>
+    /// How many slots of the sequence are shown.
+    /// </summary>
+    public static int Shown()
+    {
+        return Quests().Count(q => q.GetComponent<Renderer>().enabled);
     }
 
     /// <summary>
