@@ -22,14 +22,15 @@ public class TrophyWheel : TrophyAbstract
 	}	// StopCounting //
 
 	/// <summary>
-	/// A ClearStones event consumes the flag set when count is reached. Any other ClearStones
-	/// resets both counters.
+	/// A ClearStones event consumes the flag set when count is reached and starts the next round's
+	/// count. Any other ClearStones resets both counters.
 	/// </summary>
 	private void OnHideStones()
 	{
 		if (mCleared)
 		{
 			mCleared = false;
+			mStateCount = 0;
 		}	// iff //
 		else
 		{

@@ -69,7 +69,10 @@ public class Tutorial : MonoBehaviour
 			mSecondStone = true;
 			Player.self.SelectStone -= OnSecondSone;
 			if (mFoul)
+			{
+				Player.self.InvalidStone -= OnThirdStoneOrError;
 				Player.self.SelectStone += OnHideError;
+			}
 			else
 				Player.self.SelectStone += OnThirdStoneOrError;
 		}

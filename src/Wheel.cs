@@ -240,6 +240,10 @@ public class Wheel : MonoBehaviour
 	{
 		for (int i = 0; i < 3; i++)
 		{
+			if (mExpectedSpeed.x != 0f)
+			{
+				mAcceleration -= accelDiff;
+			}
 			mExpectedSpeed.x -= mAcceleration;
 			if (mExpectedSpeed.x * mAcceleration < 0f)
 			{
@@ -252,10 +256,6 @@ public class Wheel : MonoBehaviour
 				{
 					mCurrentSpeed.x = 0f;
 				}
-			}
-			if (mExpectedSpeed.x != 0f)
-			{
-				mAcceleration -= accelDiff;
 			}
 		}
 	}
@@ -591,7 +591,7 @@ public class Wheel : MonoBehaviour
 			rune.Unhide();
 			yield return new WaitForSeconds(0.08f);
 		}
-		mHiddenRunes = 0;
+		mHiddenRunes = Array.FindAll(mRunes, r => r.Hidden).Length;
 	}
 
 	private IEnumerator CoHideRunes()

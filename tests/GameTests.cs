@@ -189,6 +189,15 @@ public class GameTests
             }
         }
         Assert.Equal(3, lSeen.Count);
+
+        // A match while the stones come back, as a mask ends, still counts toward clearing the wheel.
+        Rotor.self.Unmask();
+        Engine.Run(1.2f);
+        var lOpen = Scene.Wheels().Where(w => w.enabled).ToArray();
+        Play.Chain(0, Play.Pick(lOpen[0]), Play.Pick(lOpen[1]), Play.Pick(lOpen[2]));
+        Engine.Run(0.5f);
+        Play.Clear(lOpen[0]);
+        Assert.Contains("WheelCompleted", lPlay.events);
     }
 
     [Fact]
@@ -219,6 +228,18 @@ public class GameTests
         lPlay.Match(0);
         Assert.Equal("", GameObject.Find("Trophy").GetComponent<GameTrophy>().description.text);
         Assert.Equal(3, Main.self.settings.trophiesAdvanced);
+
+        // With repeat 2, two matches in a row that each clear a wheel make the wheel trophy.
+        lPlay = new Play(false, "{\"trophiesBasic\":3}");
+        GameObject.Find("TrophyWheel").GetComponent<TrophyWheel>().repeat = 2;
+        for (int ii = 0; ii < 2; ii++)
+        {
+            var lWheel = Scene.Wheels().First(w => w.enabled);
+            var lKeep = Play.Pick(lWheel);
+            foreach (var lRune in lWheel.GetComponentsInChildren<Rune>().Where(r => !r.Hidden && r != lKeep)) lRune.Hide();
+            lPlay.Match(ii);
+        }
+        Assert.Equal(1, Main.self.settings.trophiesAdvanced & 1);
     }
 
     [Fact]
@@ -235,6 +256,17 @@ public class GameTests
         Assert.True(lAnimator.GetBool("Tutorial 04"));
         GameObject.Find("TutInit").SendMessage("TutorialOff");
         Assert.Null(GameObject.Find("Tutorial Right"));
+
+        // An invalid stone before the second one: the error hint shows once and does not come back later.
+        new Play();
+        lAnimator = GameObject.Find("Tutorial Right").GetComponent<Animator>();
+        lWheels = Scene.Wheels();
+        Play.Chain(0, Play.Pick(lWheels[0]), Play.Pick(lWheels[2]), Play.Pick(lWheels[1]), Play.Pick(lWheels[2]));
+        Assert.True(lAnimator.GetBool("Tutorial 03"));
+        Assert.False(lAnimator.GetBool("Tutorial 04"));
+        Play.Chain(1, Play.Pick(lWheels[0]), Play.Pick(lWheels[2]));
+        Assert.True(lAnimator.GetBool("Tutorial 05"));
+        Assert.False(lAnimator.GetBool("Tutorial 04"));
 
         new Play(false, "{\"handMode\":0}");
         Assert.NotNull(GameObject.Find("Tutorial Left"));
