@@ -9,7 +9,7 @@ public class TutInit : MonoBehaviour
 
   void Start ()
   {
-		// A tutorial shows only when enabled. Any hand mode but LEFT_HAND gets the right-handed
+		// A tutorial shows only when enabled. Any hand mode but LEFT_HANDED gets the right-handed
 		// one.
 		if (Main.self.settings.tutorial)
 		{

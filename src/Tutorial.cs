@@ -46,7 +46,7 @@ public class Tutorial : MonoBehaviour
 		mAnimator.SetBool("Tutorial 03", false);
 		mAnimator.SetBool("Tutorial 04", false);
 		Player.self.SelectStone -= OnRestart;
-		Player.self.SelectStone += OnSecondSone;
+		Player.self.SelectStone += OnSecondStone;
 		Player.self.InvalidStone += OnThirdStoneOrError;
 	}
 
@@ -56,18 +56,18 @@ public class Tutorial : MonoBehaviour
 		{
 			mAnimator.SetBool("Tutorial 02", true);
 			Player.self.SelectStone -= OnFirstStone;
-			Player.self.SelectStone += OnSecondSone;
+			Player.self.SelectStone += OnSecondStone;
 			Player.self.InvalidStone += OnThirdStoneOrError;
 		}
 	}
 
-	private void OnSecondSone()
+	private void OnSecondStone()
     {
 		if (base.gameObject.activeSelf)
 		{
 			mAnimator.SetBool("Tutorial 03", true);
 			mSecondStone = true;
-			Player.self.SelectStone -= OnSecondSone;
+			Player.self.SelectStone -= OnSecondStone;
 			if (mFoul)
 			{
 				Player.self.InvalidStone -= OnThirdStoneOrError;
@@ -96,7 +96,7 @@ public class Tutorial : MonoBehaviour
 			}
 			else
 			{
-				Player.self.SelectStone -= OnSecondSone;
+				Player.self.SelectStone -= OnSecondStone;
 				Player.self.SelectStone += OnRestart;
 			}
 		}
