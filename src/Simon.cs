@@ -34,14 +34,14 @@ public class Simon : MonoBehaviour {
         var lObject     = Instantiate(pointerPrefab.gameObject);
         lObject.transform.SetParent(this.transform, false);
         mPointer        = lObject.GetComponent<Pointer>();
-        // Seven slots match the 7-quest cap used in OnQuest and GenerateColors.
+        // Seven slots: the 7-quest cap that OnQuest and GenerateColors read as mQuests.Length.
         mQuests         = new Quest[7];
 
-        for (int ii = 0; ii < 7; ii++)
+        for (int ii = 0; ii < mQuests.Length; ii++)
         {
             lObject = Instantiate(questPrefab.gameObject);
             lObject.transform.SetParent(this.transform);
-            lObject.transform.localPosition = new Vector3((float)ii * 1.6f, 0f, 0f);
+            lObject.transform.localPosition = new Vector3(ii * 1.6f, 0f, 0f);
             mQuests[ii] = lObject.GetComponent<Quest>();
         }   // for //
 
@@ -62,7 +62,7 @@ public class Simon : MonoBehaviour {
         
         if (Player.self.SelectedType != mTable[mSelected])
         {
-            ResetAdventure(iCombo);
+            ResetSequence(iCombo);
             return;
         }   // iff //
 
@@ -76,7 +76,7 @@ public class Simon : MonoBehaviour {
         {
             // Sequences of 3 to 6 pay out and grow by one. Finishing 7 starts bomb mode, and
             // mCount stays 7 afterwards.
-            if (mCount < 7)
+            if (mCount < mQuests.Length)
             {
                 CollectReward();
             }
@@ -131,13 +131,13 @@ public class Simon : MonoBehaviour {
         StartCoroutine(CoBombMode());
     }   // StartBombMode //
 
-    private void ResetAdventure(int iCombo)
+    private void ResetSequence(int iCombo)
     {
         Player.self.SpawnTrap(iCombo);
         // Shrinks the sequence by one, never below 3.
         mCount = Mathf.Max(3, mCount-1);
         StartCoroutine(CoSwap());
-    }   // ResetAdventure //
+    }   // ResetSequence //
 
     private void GenerateColors()
     {
@@ -150,7 +150,7 @@ public class Simon : MonoBehaviour {
             mQuests[ii].Show(lColor);
         }   // for //
 
-        for (int ii = mCount; ii < 7; ii++)
+        for (int ii = mCount; ii < mQuests.Length; ii++)
         {
             mQuests[ii].Mask();
         }   // for //
