@@ -69,11 +69,11 @@ public class Wheel : MonoBehaviour
 	private void Awake()
 	{
 		// Runes sit at half-step offsets, e.g. 16 runes give 22.5° steps starting at 11.25°.
-		float lStep = 360f / (float)runeCount;
+		float lStep = 360f / runeCount;
 		mRunes = new Rune[runeCount];
 		for (int i = 0; i < runeCount; i++)
 		{
-			GameObject lRuneObject = UnityEngine.Object.Instantiate(rune, base.transform.position, Quaternion.Euler(lStep / 2f + lStep * (float)i, 0f, 0f));
+			GameObject lRuneObject = UnityEngine.Object.Instantiate(rune, base.transform.position, Quaternion.Euler(lStep / 2f + lStep * i, 0f, 0f));
 			lRuneObject.transform.parent = base.transform;
 			lRuneObject.name = i.ToString();
 			mRunes[i] = lRuneObject.GetComponent<Rune>();
@@ -100,13 +100,13 @@ public class Wheel : MonoBehaviour
 		// opposite sign so each SpeedUp adds less.
 		if (UnityEngine.Random.value < 0.5f)
 		{
-			mAcceleration = 0f - acceleration - (float)(Player.self.Level - 1);
+			mAcceleration = -acceleration - (Player.self.Level - 1);
 			accelDiff = Mathf.Abs(accelDiff);
 		}
 		else
 		{
-			mAcceleration = acceleration + (float)(Player.self.Level - 1);
-			accelDiff = 0f - Mathf.Abs(accelDiff);
+			mAcceleration = acceleration + (Player.self.Level - 1);
+			accelDiff = -Mathf.Abs(accelDiff);
 		}
 	}
 
@@ -137,18 +137,17 @@ public class Wheel : MonoBehaviour
 
 	public void MoveToStart(int iIndex, bool iEnable)
 	{
-		float lStep = 360f / (float)runeCount;
-		float lX = (Main.self.settings.handMode == THandMode.RIGHT_HANDED) ? (Rotor.self.startX + (float)iIndex * Rotor.self.deltax) : (-Rotor.self.startX - (float)iIndex * Rotor.self.deltax);
+		float lStep = 360f / runeCount;
+		float lX = (Main.self.settings.handMode == THandMode.RIGHT_HANDED) ? (Rotor.self.startX + iIndex * Rotor.self.deltax) : (-Rotor.self.startX - iIndex * Rotor.self.deltax);
 		index = iIndex;
 		base.transform.localPosition = new Vector3(lX, 0f, 0f);
 		base.transform.rotation = Quaternion.Euler(new Vector3(270f, 0f, 0f));
 		int lCount = 0;
-		Rune[] array = mRunes;
-		foreach (Rune obj in array)
+		foreach (Rune rune in mRunes)
 		{
-			obj.transform.position = base.transform.position;
-			obj.transform.rotation = Quaternion.Euler(lStep / 2f + lStep * (float)lCount++, 0f, 0f);
-			obj.OnReset(runeDistance, runeScale);
+			rune.transform.position = base.transform.position;
+			rune.transform.rotation = Quaternion.Euler(lStep / 2f + lStep * lCount++, 0f, 0f);
+			rune.OnReset(runeDistance, runeScale);
 		}
 		StartCoroutine(CoMoveToStart(iIndex, iEnable));
 		if (iEnable)
@@ -181,8 +180,7 @@ public class Wheel : MonoBehaviour
 		base.enabled = false;
 		index = iIndex;
 		StartCoroutine(CoMoveOutOfScreen(iIndex));
-		Rune[] array = mRunes;
-		foreach (Rune rune in array)
+		foreach (Rune rune in mRunes)
 		{
 			if (!rune.Hidden)
 			{
@@ -357,8 +355,7 @@ public class Wheel : MonoBehaviour
 		{
 			mNearestDist[j] = 50f;
 		}
-		Rune[] array = mRunes;
-		foreach (Rune rune in array)
+		foreach (Rune rune in mRunes)
 		{
 			if (rune.transform.position.z >= 0f)
 			{
@@ -412,8 +409,7 @@ public class Wheel : MonoBehaviour
 
 	public Rune GetNearestSimilarRune(float y, int iType)
 	{
-		Rune[] array = mRunes;
-		foreach (Rune rune in array)
+		foreach (Rune rune in mRunes)
 		{
 			// The 0.55 band on y limits matches to runes near the touch point.
 			if (rune.transform.position.z < 0f && rune.Type == iType && !rune.Hidden && Mathf.Abs(rune.transform.position.y - y) < 0.55f)
@@ -447,8 +443,7 @@ public class Wheel : MonoBehaviour
 
 	public void ClearBoosts()
 	{
-		Rune[] array = mRunes;
-		foreach (Rune rune in array)
+		foreach (Rune rune in mRunes)
 		{
 			if (rune.Boost != null)
 			{
@@ -481,11 +476,11 @@ public class Wheel : MonoBehaviour
 	private IEnumerator CoMoveToStart(int iIndex, bool iEnable)
     {
 		mStarting = true;
-		yield return new WaitForSeconds((float)(iIndex + 1) * 0.3f);
+		yield return new WaitForSeconds((iIndex + 1) * 0.3f);
 		float lTimer = 1f;
 		// Constant deceleration to rest over lTimer: with distance d, a = 2d/t² and v0 = a·t, e.g.
 		// d = 6 over 1 s gives a 12 and v0 12. The spin uses the same curve for 200°.
-		float distance = Rotor.self.startX + 4.7f + (iEnable ? 0.8f : 0f);
+		float distance = Rotor.self.startX + 4.7f + (iEnable ? Rotor.self.border : 0f);
 		float lA = 2f * distance / (lTimer * lTimer);
 		float lV = lA * lTimer;
 		float lS0 = transform.position.x;
@@ -505,11 +500,11 @@ public class Wheel : MonoBehaviour
 		// Snaps to the exact end position, since fixed steps rarely land on lTimer.
 		if (iEnable)
 		{
-			transform.localPosition = new Vector3(lDir * (5.5f - Rotor.self.deltax * (float)iIndex), 0f, 0f);
+			transform.localPosition = new Vector3(lDir * (Rotor.self.rightX - Rotor.self.deltax * iIndex), 0f, 0f);
 		}
 		else
 		{
-			transform.localPosition = new Vector3(lDir * (4.7f - Rotor.self.deltax * (float)iIndex), 0f, 0f);
+			transform.localPosition = new Vector3(lDir * (4.7f - Rotor.self.deltax * iIndex), 0f, 0f);
 		}
 		if (iEnable)
 		{
@@ -531,7 +526,7 @@ public class Wheel : MonoBehaviour
 			transform.position = lS;
 			yield return null;
 		}
-		transform.localPosition = new Vector3(Rotor.self.startX + (float)iIndex * Rotor.self.deltax, 0f, 0f);
+		transform.localPosition = new Vector3(Rotor.self.startX + iIndex * Rotor.self.deltax, 0f, 0f);
 	}
 
 	private IEnumerator CoUnblock()
@@ -585,8 +580,7 @@ public class Wheel : MonoBehaviour
 	private IEnumerator CoShowRunes()
 	{
 		yield return null;
-		Rune[] array = mRunes;
-		foreach (Rune rune in array)
+		foreach (Rune rune in mRunes)
 		{
 			rune.Unhide();
 			yield return new WaitForSeconds(0.08f);
@@ -598,8 +592,7 @@ public class Wheel : MonoBehaviour
 	{
 		// Held above runeCount while hiding so OnRuneHidden cannot reach runeCount mid-hide.
 		mHiddenRunes = runeCount + 1;
-		Rune[] array = mRunes;
-		foreach (Rune rune in array)
+		foreach (Rune rune in mRunes)
 		{
 			if (!rune.Hidden && !rune.Selected)
 			{
