@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The jobs of the game, each played from the start through the scene that the program builds.
+/// What the game does, each part played from the start through the scene that the program builds.
 /// </summary>
 public class GameTests
 {
